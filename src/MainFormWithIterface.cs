@@ -19,8 +19,8 @@ namespace MainFormWithIterface
 
     public static class DrawMethodExtensions
     {
-        // A family's parameters ship beside the draw method's assembly, one name=value a line,
-        // so the numbers are read the same way whatever the machine's culture.
+        // A family's parameters ship beside the draw method's assembly, one name=value a line; the
+        // numbers are in the invariant culture, so they read the same on every machine.
         public static DrawConfig config(this IDrawMethod m, string name)
         {
             var p = new DrawConfig();
