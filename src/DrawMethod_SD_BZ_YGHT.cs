@@ -96,7 +96,7 @@ namespace DrawMethod_Tunnel
             while (tset <= 0.5 * A4 + A3)
             {
                 plist.Add(new Point(-r3 * Math.Sin(tset) - O3x, 0, -r3 * Math.Cos(tset) + O3y));
-                tset += step / r2;
+                tset += step / r3;
             }
 
             tset = 0.5 * A4 + A3;

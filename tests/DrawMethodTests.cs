@@ -1,5 +1,6 @@
 using DrawMethod_Tunnel;
 using Mrx.Plugin;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -35,6 +36,9 @@ public class DrawMethodTests
         Assert.Equal(20, o.points[0].y, 0.001);
         Assert.Equal(30 - 4.266, o.points[0].z, 0.001);
         Assert.All(o.points, p => Assert.Equal(10, p.x, 0.000001));
+        // Each arc is sampled about every step (0.1), so no point lies within half a step of the
+        // one two places on.
+        Assert.All(o.points.Zip(o.points.Skip(2)), n => Assert.True(Math.Pow(n.First.y - n.Second.y, 2) + Math.Pow(n.First.z - n.Second.z, 2) > 0.05 * 0.05));
     }
 
     [Fact]
