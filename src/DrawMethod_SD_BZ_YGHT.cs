@@ -66,7 +66,7 @@ namespace DrawMethod_Tunnel
             double d4 = 0.550;
             double xiuzhengzhi = -0.009150;
 
-            var plist_upperware = new List<Point>()
+            var plist_channel = new List<Point>()
             {
                 new Point(O1x + yinhao - 0.5 * d1, 0, O1y + x0 + d2 - d4 - 0.5 * P * d1),
                 new Point(O1x + yinhao - 0.5 * d3, 0, O1y + x0 - d4),
@@ -75,7 +75,7 @@ namespace DrawMethod_Tunnel
             };
             // The channel points are sorted left to right so they sit between the two road edges.
             // The comparer never returns 0.
-            plist_upperware.Sort((m, n) => m.x - n.x > 0 ? 1 : -1);
+            plist_channel.Sort((m, n) => m.x - n.x > 0 ? 1 : -1);
             var plist_lm = new List<Point>()
             {
                 new Point(O1x + xiuzhengzhi - lmw * 0.5, 0, O1y + lmtop - lm1h - lm2h - lm3h - 0.5 * lmw * P),
@@ -119,7 +119,7 @@ namespace DrawMethod_Tunnel
             // The left half is cut at the left road edge so the lining meets the road surface.
             var plist1 = plist.Where(n => n.z <= plist_lm[0].z).ToList();
             plist1.Add(plist_lm[0]);
-            plist1.AddRange(plist_upperware);
+            plist1.AddRange(plist_channel);
             plist1.Add(plist_lm[1]);
             plist1.AddRange(plist2);
             var x1 = plist1.ToArray();
