@@ -15,7 +15,7 @@ while ((line = Console.ReadLine()) != null)
 {
     var v = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(n => double.Parse(n, CultureInfo.InvariantCulture)).ToArray();
     var s = new Dictionary<string, string> { ["族名"] = names[0] };
-    draw(s, keys.Select((k, i) => (k, v[i])).ToDictionary(n => n.k, n => n.Item2), tempIds);
+    draw(s, keys.Select((k, i) => (k, v: v[i])).ToDictionary(n => n.k, n => n.v), tempIds);
 }
 draw(new Dictionary<string, string>(), new Dictionary<string, double>(), tempIds);
 foreach (var (id, o) in CCreateObject.objects)
